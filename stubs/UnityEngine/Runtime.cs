@@ -199,22 +199,24 @@ namespace UnityEngine
         /// </summary>
         public static void Touch(GameObject a, GameObject b, bool enter)
         {
-            if (a.GetComponent<Collider2D>() && b.GetComponent<Collider2D>())
-            {
-                var message = enter ? "OnTriggerEnter2D" : "OnTriggerExit2D";
-                Send(a, message, b.GetComponent<Collider2D>());
-                Send(b, message, a.GetComponent<Collider2D>());
-            }
-            else if (a.GetComponent<Collider>() && b.GetComponent<Collider>())
-            {
-                var message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-                Send(a, message, b.GetComponent<Collider>());
-                Send(b, message, a.GetComponent<Collider>());
-            }
-            else
+            if (!Tell<Collider2D>(a, b, enter ? "OnTriggerEnter2D" : "OnTriggerExit2D") &&
+                !Tell<Collider>(a, b, enter ? "OnTriggerEnter" : "OnTriggerExit"))
             {
                 throw new ArgumentException(a.name + " and " + b.name + " have no colliders of one kind");
             }
+        }
+
+        private static bool Tell<T>(GameObject a, GameObject b, string message) where T : Component
+        {
+            var colliderA = a.GetComponent<T>();
+            var colliderB = b.GetComponent<T>();
+            if (colliderA == null || colliderB == null)
+            {
+                return false;
+            }
+            Send(a, message, colliderB);
+            Send(b, message, colliderA);
+            return true;
         }
 
         internal static void Repeat(MonoBehaviour script, string method, float first, float rate)
