@@ -48,6 +48,13 @@ namespace Example
                     case "key":
                         Engine.KeysDown.Add(words[1]);
                         break;
+                    case "hold":
+                        Engine.KeysDown.Add(words[1]);
+                        Engine.KeysHeld.Add(words[1]);
+                        break;
+                    case "release":
+                        Engine.KeysHeld.Remove(words[1]);
+                        break;
                     case "axis":
                         Engine.Axes[words[1]] = float.Parse(words[2], CultureInfo.InvariantCulture);
                         break;

@@ -15,14 +15,20 @@ public class LadderScript : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Any collider entering or leaving sets onStairs, not only the player.
+    /// Only objects tagged Player entering or leaving set onStairs.
     /// </summary>
     void OnTriggerEnter2D(Collider2D other)
     {
-        player.onStairs = true;
+        if (other.gameObject.tag == "Player")
+        {
+            player.onStairs = true;
+        }
     }
     void OnTriggerExit2D(Collider2D other)
     {
-        player.onStairs = false;
+        if (other.gameObject.tag == "Player")
+        {
+            player.onStairs = false;
+        }
     }
 }

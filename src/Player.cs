@@ -42,7 +42,7 @@ public class Player : MonoBehaviour {
             playerBody.velocity += Vector2.up * Physics2D.gravity.y * (fallMultiplier - 1) * Time.deltaTime + moveVector * speed;
             climbing = false;
         }
-        else if (playerBody.velocity.y > 0 && !Input.GetKeyDown("space") && !climbing)
+        else if (playerBody.velocity.y > 0 && !Input.GetKey("space") && !climbing)
         {
             playerBody.velocity += Vector2.up * Physics2D.gravity.y * (lowJumpMultiplier - 1) * Time.deltaTime + moveVector * speed;
             climbing = false;

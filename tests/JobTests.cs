@@ -199,6 +199,11 @@ namespace Tests
             Assert.Equal(0, VelocityY);
             Type("key space");
             Assert.Equal(8, VelocityY);
+            // Holding space while rising keeps off the low-jump gravity.
+            Type("enter Ladder Player", "axis Vertical 1", "axis Vertical 0", "exit Ladder Player", "hold space", "wait 0.1");
+            Assert.Equal(8, VelocityY);
+            Type("release space");
+            Assert.True(VelocityY < 8);
         }
 
         [Fact]

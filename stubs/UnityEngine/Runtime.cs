@@ -41,6 +41,12 @@ namespace UnityEngine
             return Engine.KeysDown.Contains(name);
         }
 
+        // A key is held in the frame it goes down, and after that while the host holds it.
+        public static bool GetKey(string name)
+        {
+            return Engine.KeysDown.Contains(name) || Engine.KeysHeld.Contains(name);
+        }
+
         public static float GetAxis(string axisName)
         {
             return Engine.Axes.TryGetValue(axisName, out var value) ? value : 0;
@@ -138,6 +144,7 @@ namespace UnityEngine
         public static readonly List<GameObject> Objects = new List<GameObject>();
         public static readonly List<string> Drawn = new List<string>();
         public static readonly HashSet<string> KeysDown = new HashSet<string>();
+        public static readonly HashSet<string> KeysHeld = new HashSet<string>();
         public static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
         public static string Click;
         public static bool QuitRequested;
@@ -158,6 +165,7 @@ namespace UnityEngine
             Objects.Clear();
             Drawn.Clear();
             KeysDown.Clear();
+            KeysHeld.Clear();
             Axes.Clear();
             Click = null;
             QuitRequested = false;

@@ -273,10 +273,14 @@ namespace Assets.Scripts
                 _shakeIntensity *= ShakeDecrement;
             }
 
-            // Once decayed to 0, the camera returns to no rotation.
+            // Once decayed to 0, the camera and any override return to no rotation.
             if (_shakeIntensity <= 0 && cam)
             {
                 cam.localRotation = Quaternion.Euler(Vector3.zero);
+                if (_cameraOverride)
+                {
+                    _cameraOverride.localRotation = Quaternion.Euler(Vector3.zero);
+                }
             }
         }
 
