@@ -116,9 +116,9 @@ namespace Assets.Scripts
                 {
                     style.fontSize = 14;
                     style.alignment = TextAnchor.UpperLeft;
-                    const string helpMessage = "Global Game Jam 2019\n(Theme: \"What Home Means To You\")\n\n" +
+                    const string creditsMessage = "Global Game Jam 2019\n(Theme: \"What Home Means To You\")\n\n" +
                                          "Team:\n\tRobin Tester\n\tCasey Builder\n\tMorgan Maker";
-                    GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height * .5f, 200, 100), helpMessage, style);
+                    GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height * .5f, 200, 100), creditsMessage, style);
                     style.alignment = TextAnchor.LowerCenter;
                     if (GUI.Button(new Rect(Screen.width / 2 - 50, Screen.height * .82f, 100, 50), "Back", style))
                     {
@@ -129,8 +129,8 @@ namespace Assets.Scripts
                 {
                     style.fontSize = 14;
                     style.alignment = TextAnchor.UpperLeft;
-                    const string winMessage = "You lose! Thanks for playing!";
-                    GUI.Button(new Rect(Screen.width/2 - 100, Screen.height*.5f, 200, 100), winMessage, style);
+                    const string loseMessage = "You lose! Thanks for playing!";
+                    GUI.Button(new Rect(Screen.width/2 - 100, Screen.height*.5f, 200, 100), loseMessage, style);
                     style.alignment = TextAnchor.LowerCenter;
                     if (GUI.Button(new Rect(Screen.width / 2 - 50, Screen.height * .82f, 100, 50), "Back", style))
                     {
@@ -141,8 +141,8 @@ namespace Assets.Scripts
                 {
                     //Win
                     style.alignment = TextAnchor.UpperLeft;
-                    const string loseMessage = "You Win! Thanks for playing!";
-                    GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height * .5f, 200, 100), loseMessage, style);
+                    const string winMessage = "You Win! Thanks for playing!";
+                    GUI.Button(new Rect(Screen.width / 2 - 100, Screen.height * .5f, 200, 100), winMessage, style);
                     style.alignment = TextAnchor.LowerCenter;
                     if (GUI.Button(new Rect(Screen.width / 2 - 50, Screen.height * .65f, 100, 50), "Back", style))
                     {
