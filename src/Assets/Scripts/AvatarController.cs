@@ -42,7 +42,7 @@ namespace Assets.Scripts
         /// Holds the current move name, compared with the part of each room name before its first
         /// 'R'.
         /// </summary>
-        private string _previousMove = "";
+        private string _currentMove = "";
         private string _incomingMove = "Stop";
         private bool _targetInRange;
         public GameObject HouseBackground;
@@ -111,7 +111,7 @@ namespace Assets.Scripts
                         MissSource.Play();
                     }
                     _animRightAnimator.SetTrigger(_punch);
-                    _previousMove = "Idle";
+                    _currentMove = "Idle";
                     UpdateRooms(true);
                     if (_animLegsAnimator.enabled)
                     {
@@ -125,7 +125,7 @@ namespace Assets.Scripts
                     // Stepping back stops once farther than XDistanceMax (20 by default).
                     if (XDistance > XDistanceMax)
                     {
-                        _previousMove = "Idle";
+                        _currentMove = "Idle";
                         UpdateRooms(true);
                         if (_animLegsAnimator.enabled)
                         {
@@ -151,7 +151,7 @@ namespace Assets.Scripts
                     // MoveTowards lands on the target exactly once it is within one step.
                     if (HomeXDistance <= 0)
                     {
-                        _previousMove = "Idle";
+                        _currentMove = "Idle";
                         UpdateRooms(true);
                         if (_animLegsAnimator.enabled)
                         {
@@ -195,11 +195,11 @@ namespace Assets.Scripts
                     // An activated room matching the current move is neither chosen again nor
                     // cleared.
                     if (r.GetComponent<RoomDetector>().MoveActivated &&
-                        !r.name.Split('R')[0].Equals(_previousMove))
+                        !r.name.Split('R')[0].Equals(_currentMove))
                     {
                         _incomingMove = r.name.Split('R')[0];
                         Debug.Log("Move updated: " + _incomingMove);
-                        _previousMove = _incomingMove;
+                        _currentMove = _incomingMove;
                         // When several rooms fire together, the order of Rooms decides which move
                         // wins.
                         break;
@@ -214,7 +214,7 @@ namespace Assets.Scripts
 
             foreach (GameObject r in Rooms)
             {
-                if (r.GetComponent<RoomDetector>().MoveActivated && !r.name.Split('R')[0].Equals(_previousMove))
+                if (r.GetComponent<RoomDetector>().MoveActivated && !r.name.Split('R')[0].Equals(_currentMove))
                 {
                     Debug.Log("Turning off: " + r.name.Split('R')[0]);
                     r.GetComponent<RoomDetector>().MoveActivated = false;
@@ -232,7 +232,7 @@ namespace Assets.Scripts
             {
                 return;
             }
-            switch (_previousMove)
+            switch (_currentMove)
             {
                 case "Forward":
                     // Move toward the target, idle once in range
@@ -250,7 +250,7 @@ namespace Assets.Scripts
                         
                         // When already touching the target, the house idles instead of pushing
                         // further.
-                        _previousMove = "Idle";
+                        _currentMove = "Idle";
                         UpdateRooms(true);
                     }
                     break;
@@ -310,19 +310,19 @@ namespace Assets.Scripts
             switch (random)
             {
                 case 0:
-                    _previousMove = "Forward";
+                    _currentMove = "Forward";
                     break;
                 case 1:
-                    _previousMove = "Punch";
+                    _currentMove = "Punch";
                     break;
                 case 2:
-                    _previousMove = "Block";
+                    _currentMove = "Block";
                     break;
                 case 3:
-                    _previousMove = "Back";
+                    _currentMove = "Back";
                     break;
                 case 4:
-                    _previousMove = "Idle";
+                    _currentMove = "Idle";
                     break;
                 default:
                     Debug.Log("Random number outside range: " + random);
@@ -343,7 +343,7 @@ namespace Assets.Scripts
             Debug.Log("Collision with:" + collision.transform.name);
             _targetInRange = true;
             _animationStep = 4;
-            _previousMove = "Idle";
+            _currentMove = "Idle";
             UpdateRooms(true);
             if (_animLegsAnimator.enabled)
             {
@@ -381,7 +381,7 @@ namespace Assets.Scripts
                 if (AvatarId == 0 || !Active)
                 {
                     _animationStep = 4;
-                    _previousMove = "Idle";
+                    _currentMove = "Idle";
                     UpdateRooms(true);
                     if (_animLegsAnimator.enabled)
                     {
@@ -392,7 +392,7 @@ namespace Assets.Scripts
                 {
                     
                     _animationStep = 0;
-                    _previousMove = "Forward";
+                    _currentMove = "Forward";
                     UpdateRooms(true);
                     if (!_animLegsAnimator.enabled)
                     {
@@ -439,7 +439,7 @@ namespace Assets.Scripts
         public void ReturnHome()
         {
             _animationStep = 3;
-            _previousMove = "Back";
+            _currentMove = "Back";
             UpdateRooms(true);
         }
     }
